@@ -66,6 +66,7 @@ public class Daily :MonoBehaviour {
             if (PlayerPrefs.GetInt("QuestionId") == -1)       //Om det är nytt QuestionId, Slumpa Id
             {
                 PlayerPrefs.SetInt("QuestionId", UnityEngine.Random.Range(0, _AllQuestions.QuestionAmmount()));
+                AssignDate();
             }
             Question = _AllQuestions.RetQuestion(PlayerPrefs.GetInt("QuestionId"));
             Answers = _AllQuestions.RetAnswers(PlayerPrefs.GetInt("QuestionId"));

@@ -449,7 +449,7 @@ public class MainMenu : MonoBehaviour {
             int Temp = Random.Range(0, _AllQuestions.QuestionCatAmmount(SelectedCategory));
             RandomNumber = _AllQuestions.RetQuestionByCatId(SelectedCategory, Temp);
         }
-        if (QuestionsAnswered.Count < _AllQuestions.QuestionAmmount())
+        if (QuestionsAnswered.Count < (SelectedCategory == -1 ? _AllQuestions.QuestionAmmount() : _AllQuestions.QuestionCatAmmount(SelectedCategory)))
         {
             if (QuestionsAnswered.Contains(RandomNumber))
             {

@@ -89,7 +89,7 @@ public class ReadQuestions : MonoBehaviour
 
     public List<string> RetAnswers(int id)
     {
-        if (_Answers.Count > id) return _Answers[id];
+        if (_Answers.Count > id) return new List<string>(_Answers[id]);
         return new List<string>();
     }
 
