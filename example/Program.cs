@@ -14,7 +14,7 @@ public static class Scenes
     }
 
     /// <summary>
-    /// The game scene: the question bank, the other apps, the menu, the question of the day and its button.
+    /// The game scene: the question bank, the menu, the question of the day and its button, the other apps.
     /// questionsUrl is the bank's language URL, or empty for none.
     /// </summary>
     public static void Game(string bank, string questionsUrl, string appsUrl)
@@ -22,10 +22,6 @@ public static class Scenes
         ReadQuestions questions = new GameObject("_AllQuestions").AddComponent<ReadQuestions>();
         questions.doc = new TextAsset(bank);
         questions.URL = string.Empty;
-
-        MoreAppsScript apps = new GameObject("_MoreApps").AddComponent<MoreAppsScript>();
-        apps.MoreAppUrl = appsUrl;
-        apps.AppId = AppId;
 
         MainMenu menu = new GameObject("MainMenu").AddComponent<MainMenu>();
         menu.SelectedLanguage = 0;
@@ -36,6 +32,11 @@ public static class Scenes
 
         Daily daily = new GameObject("Daily").AddComponent<Daily>();
         new GameObject("DailyQuestionButton").AddComponent<DailyQuestionButton>().Daily = daily.gameObject;
+
+        // Last, so that the app list, which comes a few frames after the rest, numbers its controls after theirs.
+        MoreAppsScript apps = new GameObject("_MoreApps").AddComponent<MoreAppsScript>();
+        apps.MoreAppUrl = appsUrl;
+        apps.AppId = AppId;
 
         Engine.Levels[0] = () => Game(bank, questionsUrl, appsUrl);
     }
