@@ -14,7 +14,7 @@ public class Daily :MonoBehaviour {
     System.Collections.Generic.List<string> Answers = new System.Collections.Generic.List<string>();
     System.Collections.Generic.List<int> AnswersId = new System.Collections.Generic.List<int>();
 
-    Rect windowRect = new Rect(0, 0, Screen.width, Screen.height);
+    Rect windowRect;
 
     private void Awake()
     {
@@ -26,6 +26,7 @@ public class Daily :MonoBehaviour {
         CheckDate();
 
         _AllQuestions = GameObject.Find("_AllQuestions").GetComponent<ReadQuestions>();
+        windowRect = new Rect(0, 0, Screen.width, Screen.height);
     }
 
 

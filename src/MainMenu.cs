@@ -363,6 +363,7 @@ public class MainMenu : MonoBehaviour {
         Question = string.Empty;
         Answers = new List<string>();
         QuestionId = -1;
+        MaxPlayerId = 0;
 
         for (int i = 0; i < Players; i++)
         {

@@ -40,14 +40,17 @@ public class Questions : MonoBehaviour {
 				
 				if(GUILayout.Button("Save Changes")){
 					Debug.Log("Save");
-					// Questions are renamed while _Categories[a] still holds the old name.
-					// Overwriting it first would stop the match.
-					for(int a=0;a < _Categories.Count; a++){
-						for(int b=0; b < _QuestionsCat.Count; b++){
+					// Each question is renamed once, by the old name it matches, before _Categories
+					// takes the new names; a new name that equals a later old name is not renamed again.
+					for(int b=0; b < _QuestionsCat.Count; b++){
+						for(int a=0;a < _Categories.Count; a++){
 							if(_QuestionsCat[b] == _Categories[a]){
 								_QuestionsCat[b] = _CategoriesChange[a];
+								break;
 							}
 						}
+					}
+					for(int a=0;a < _Categories.Count; a++){
 						_Categories[a] = _CategoriesChange[a];
 					}
 				}
@@ -65,6 +68,7 @@ public class Questions : MonoBehaviour {
 							if(SelectedCategory < 0){
 								SelectedCategory = _Categories.Count -1;
 							}
+							_QuestionsCat[a] = _Categories[SelectedCategory];
 						}
 						GUILayout.Label(_Categories[SelectedCategory]);
 						if(GUILayout.Button(">")){
@@ -72,6 +76,7 @@ public class Questions : MonoBehaviour {
 							if(SelectedCategory > _Categories.Count -1){
 								SelectedCategory = 0;
 							}
+							_QuestionsCat[a] = _Categories[SelectedCategory];
 						}
 						GUILayout.EndHorizontal();
 					}

@@ -43,7 +43,8 @@ public class ReadQuestions : MonoBehaviour
                 if (www.error == null)
                 {
                     var OnlineText = www.text;
-                    if (OnlineText != PlayerPrefs.GetString("QuestionTxt")) LoadQuestionsAndAnswers(OnlineText);
+                    // An empty or too short body, with no room for the declaration check, keeps the cache.
+                    if (OnlineText.Length > 2 && OnlineText != PlayerPrefs.GetString("QuestionTxt")) LoadQuestionsAndAnswers(OnlineText);
                     else LoadQuestionsAndAnswers(PlayerPrefs.GetString("QuestionTxt"));
                 }
                 else LoadQuestionsAndAnswers(PlayerPrefs.GetString("QuestionTxt"));

@@ -105,6 +105,8 @@ public class Jobs : IDisposable
 
         Launch(TwoCategories, "file://" + Path.Combine(dir, "missing.xml"));
         Assert.Equal("Capital of France?", Bank().RetQuestion(0));
+        Launch(TwoCategories, Url("empty.xml", string.Empty));
+        Assert.Equal("Capital of France?", Bank().RetQuestion(0));
         Launch(TwoCategories);
         Assert.Equal("Capital of France?", Bank().RetQuestion(0));
 
@@ -171,6 +173,24 @@ public class Jobs : IDisposable
         Click("Wrong2");
         Engine.Wait(3);
         Assert.Contains("ΟΙ ΠΑΙΧΤΕΣ 1 KAI 2 ΗΡΘΑΝ ΙΣΟΠΑΛΙΑ", Screen());
+
+        Click("ΠΑΙΞΕ ΞΑΝΑ");
+        Engine.Wait(1);
+        Click("Right");
+        Engine.Wait(3);
+        Click("Right");
+        Engine.Wait(3);
+        Click("Wrong1");
+        Engine.Wait(3);
+        Assert.Contains("Ο ΝΙΚΗΤΗΣ ΕΙΝΑΙ Ο ΠΑΙΧΤΗΣ 2 ΜΕ", Screen());
+        Click("ΠΑΙΞΕ ΞΑΝΑ");
+        Click("MENU");
+        Click("ΠΑΙΞΕ");
+        Click("1");
+        Click("ΕΝΑΡΞΗ");
+        Click("Wrong1");
+        Engine.Wait(3);
+        At("ΠΙΣΩ");
     }
 
     [Fact]
@@ -270,6 +290,12 @@ public class Jobs : IDisposable
         Type(4, "Wrong2");
         Click("ADD QUESTION");
         Assert.DoesNotContain("Who?", Screen());
+        Click("<");
+        Type(1, "When?");
+        Type(2, "Now");
+        Type(3, "Then");
+        Type(4, "Never");
+        Click("ADD QUESTION");
         Click("SAVE");
 
         Engine.Reset(prefs);
@@ -280,6 +306,10 @@ public class Jobs : IDisposable
         Type(0, "GAMES");
         Click("Save Changes");
         Assert.Contains("CATEGORY:GAMES", Screen());
+        Click(string.Empty);
+        Click(">");
+        Click(string.Empty);
+        Assert.Contains("CATEGORY:ART\nLabel: E:Who?", Screen());
 
         string saved = "file://" + Path.Combine(dir, "Quenstions.xml");
         Launch(OneQuestion, saved);
