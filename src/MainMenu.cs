@@ -413,7 +413,7 @@ public class MainMenu : MonoBehaviour {
 
         StopCoroutine("TimeRemaining");
         yield return new WaitForSeconds(3f);
-        CurPoints[PlayerPlaying] += (SecsLeft) * 10;
+        CurPoints[PlayerPlaying] += SecsLeft * 10;
         NextQuestion(); SecsLeft = 20;
         StartCoroutine("TimeRemaining");
         CorrectAnser = false;
@@ -664,17 +664,17 @@ public class MainMenu : MonoBehaviour {
 
             for (int i = 0; i < Players; i++)
             {
-                GUILayout.Label(ThePlayerTex + " " + (i + 1) + " " + HasTex, new GUILayoutOption[0]);
+                GUILayout.Label(ThePlayerTex + " " + (i + 1) + " " + HasTex);
                 GUILayout.Space(20);
-                GUILayout.Label((CurPoints[i]).ToString(), BestScorestyle);
+                GUILayout.Label(CurPoints[i].ToString(), BestScorestyle);
                 GUILayout.Space(20);
             }
 
             if (Winners.Count == 1)
             {
-                GUILayout.Label(WinnerTex1 + " " + (Winners[0]) + " " + WinnerTex2);
+                GUILayout.Label(WinnerTex1 + " " + Winners[0] + " " + WinnerTex2);
                 GUILayout.Space(20);
-                GUILayout.Label((CurPoints[Winners[0] - 1]).ToString(), BestScorestyle);
+                GUILayout.Label(CurPoints[Winners[0] - 1].ToString(), BestScorestyle);
             }
             else
             {

@@ -182,13 +182,11 @@ public class Questions : MonoBehaviour {
 
 	IEnumerator Load()
 	{
-		string URLString3 = string.Empty;
-		URLString3 = "file://" + Application.dataPath + "/Quenstions.xml";
-		WWW w3 = new WWW(URLString3);
-		yield return w3;
+		WWW www = new WWW("file://" + Application.dataPath + "/Quenstions.xml");
+		yield return www;
 		// On a read error the bank stays empty.
-		if (w3.error == null) {
-			string XmlString = w3.text;
+		if (www.error == null) {
+			string XmlString = www.text;
 			XmlDocument XmlData = new XmlDocument ();
 			// With no resolver, the parser does not fetch external resources while loading.
 			XmlData.XmlResolver = null;

@@ -26,8 +26,7 @@ public class ReadQuestions : MonoBehaviour
 
     private System.Collections.IEnumerator ChooseLoading()
     {
-        var URLString = URL;
-        var www = new WWW(URLString);
+        var www = new WWW(URL);
         var WaitTime = 8f;
 
         while (!www.isDone && WaitTime > 0)
@@ -138,8 +137,7 @@ public class ReadQuestions : MonoBehaviour
                 if (!_QuestionsCat.Contains(category[cnt].Value))
                 {
                     _QuestionsCat.Add(category[cnt].Value);
-                    var tempList = new List<int>();
-                    _QuestionsByCat.Add(tempList);
+                    _QuestionsByCat.Add(new List<int>());
                 }
                 _QuestionsByCat[_QuestionsCat.IndexOf(category[cnt].Value)].Add(cnt);
             }
