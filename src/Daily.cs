@@ -92,11 +92,11 @@ public class Daily :MonoBehaviour {
     {
         if (EnableWindow)
         {
-            GUI.Window(1, windowRect, DailyQuenstion, string.Empty);
+            GUI.Window(1, windowRect, DailyQuestion, string.Empty);
         }
     }
     
-    void DailyQuenstion(int windowid)
+    void DailyQuestion(int windowid)
     {
         if (PlayerPrefs.GetInt("QuestionId") > -1)
         {

@@ -29,14 +29,14 @@ public class MainMenu : MonoBehaviour {
 
     private int MaxPlayerId = 0;
 
-    private bool CorrectAnser = false, WrongAnswer = false, QuestionReady = false;
+    private bool CorrectAnswer = false, WrongAnswer = false, QuestionReady = false;
 
     private int Players = 1;
 
     public List<int> CurPoints = new List<int>();
     private List<int> Lives = new List<int>();
 
-    private int playeGridInt = 0,lifeGridInt=0;
+    private int playerGridInt = 0,lifeGridInt=0;
 
     //Variables for Screen adjustment (checked on iPhone4S)
     private float originalWidth = 480f;  // design width for UI
@@ -302,7 +302,7 @@ public class MainMenu : MonoBehaviour {
             }
             else
             {
-                if (CorrectAnser)
+                if (CorrectAnswer)
                 {
                     GUI.Window(1, windowRect, GaveCorrectAnswer, string.Empty);
                 }
@@ -310,7 +310,7 @@ public class MainMenu : MonoBehaviour {
                 {
                     GUI.Window(1, windowRect, GaveWrongAnswer, string.Empty);
                 }
-                if (!CorrectAnser && !WrongAnswer)
+                if (!CorrectAnswer && !WrongAnswer)
                 {
                     GUI.Window(1, windowRect, Questions, string.Empty);
                 }
@@ -409,14 +409,14 @@ public class MainMenu : MonoBehaviour {
     IEnumerator isCorrect()
     {
         QuestionReady = false;
-        CorrectAnser = true;
+        CorrectAnswer = true;
 
         StopCoroutine("TimeRemaining");
         yield return new WaitForSeconds(3f);
         CurPoints[PlayerPlaying] += SecsLeft * 10;
         NextQuestion(); SecsLeft = 20;
         StartCoroutine("TimeRemaining");
-        CorrectAnser = false;
+        CorrectAnswer = false;
     }
 
     IEnumerator isWrong()
@@ -537,7 +537,7 @@ public class MainMenu : MonoBehaviour {
         GUILayout.FlexibleSpace();
         GUILayout.EndHorizontal();
 
-        playeGridInt = GUILayout.SelectionGrid(playeGridInt, PlayersStrings, 2, GUILayout.Height(150));
+        playerGridInt = GUILayout.SelectionGrid(playerGridInt, PlayersStrings, 2, GUILayout.Height(150));
         GUILayout.Space(10);
 
         GUILayout.BeginHorizontal();
@@ -565,13 +565,13 @@ public class MainMenu : MonoBehaviour {
         if (GUILayout.Button(StartButtonTex))
         {
 
-            CorrectAnser = false;
+            CorrectAnswer = false;
             WrongAnswer = false;
             CurPoints = new List<int>();
 
             Lives = new List<int>();
 
-            Players = int.Parse(PlayersStrings[playeGridInt]);
+            Players = int.Parse(PlayersStrings[playerGridInt]);
 
             for (int i = 0; i < Players; i++)
             {

@@ -66,14 +66,14 @@ public class MoreAppsScript : MonoBehaviour
             XmlData.LoadXml(XmlString);
             var name = XmlData.DocumentElement.SelectNodes("//@Name");
             var link = XmlData.DocumentElement.SelectNodes("//@Link");
-            var idss = XmlData.DocumentElement.SelectNodes("//@AppId");
+            var ids = XmlData.DocumentElement.SelectNodes("//@AppId");
 
 
             for (var cnt = 0; cnt < name.Count; cnt++)
             {
                 AppsName.Add(name[cnt].Value);
                 AppsLinks.Add(link[cnt].Value);
-                AppsId.Add(int.Parse(idss[cnt].Value));
+                AppsId.Add(int.Parse(ids[cnt].Value));
             }
         }
 

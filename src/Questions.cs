@@ -20,7 +20,7 @@ public class Questions : MonoBehaviour {
 	string Answer1 = string.Empty;
 	string Answer2 = string.Empty;
 	string RightAnswer = string.Empty;
-	string NeCategory = string.Empty;
+	string NewCategory = string.Empty;
 	int SelectedCategory = 0;
 	Vector2 ScrollInfo;
 	bool _Show;
@@ -153,17 +153,17 @@ public class Questions : MonoBehaviour {
 			}
 			GUILayout.EndHorizontal();
 		}
-		NeCategory = GUILayout.TextField(NeCategory);
+		NewCategory = GUILayout.TextField(NewCategory);
 		if(GUILayout.Button("ADD CATEGORY")){
-			if(NeCategory != string.Empty){
+			if(NewCategory != string.Empty){
 				// The first category is given to every existing question, so _QuestionsCat matches
 				// _Questions in length from then on.
 				if(_Categories.Count == 0 && _Questions.Count > 0){
 					for(int a=0; a < _Questions.Count; a++){
-						_QuestionsCat.Add(NeCategory);
+						_QuestionsCat.Add(NewCategory);
 					}
 				}
-				_Categories.Add(NeCategory);
+				_Categories.Add(NewCategory);
 			}
 		}
 		GUILayout.Label("QUESTION");
